@@ -54,7 +54,7 @@ namespace BLL
         public string GetConnStr()
         {
             XmlDocument doc = new XmlDocument();
-            doc.Load(AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "DBConfig.xml");
+            doc.Load(AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "/DBConfig.xml");
             StringBuilder strXML = new StringBuilder();
 
             XmlNode node;
