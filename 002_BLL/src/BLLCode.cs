@@ -72,7 +72,6 @@ namespace BLL
             dbTableBLLCode.Append("\t\tprivate static readonly I" + EntityName + " dal = DataAccess.Create" + EntityName + "();\r\n");
             dbTableBLLCode.Append("\t\tpublic " + EntityName + "()\r\n");
             dbTableBLLCode.Append("\t\t{}\r\n");
-            // The region and the namespace are opened here but closed only by BLLGetListCode.
             dbTableBLLCode.Append("\t\t#region  成员方法\r\n");
             dbTableBLLCode.Append("\r\n");
 
@@ -89,11 +88,13 @@ namespace BLL
                 dbTableBLLCode.Append(BLLDeleteCode());
             if (GetEntity)
                 dbTableBLLCode.Append(BLLGetEntityCode(NameSpaceName,FolderName,EntityName));
-            // If GetList is false, the #endregion and the closing braces of the class and
-            // namespace are never written, so the output does not compile.
             if (GetList)
                 dbTableBLLCode.Append(BLLGetListCode());
 
+            dbTableBLLCode.Append("\t\t#endregion  成员方法\r\n");
+            dbTableBLLCode.Append("\t}\r\n");
+            dbTableBLLCode.Append("}\r\n");
+            dbTableBLLCode.Append("\r\n");
             dbTableBLLCode.Append("\r\n");
             return dbTableBLLCode.ToString();
         }
@@ -192,10 +193,6 @@ namespace BLL
             return GetEntityHtml.ToString();
         }
     
-        /// <summary>
-        /// Besides GetList, this method closes the region, the class and the namespace, so it must
-        /// stay last in the output.
-        /// </summary>
         public string BLLGetListCode()
         {
                 System.Text.StringBuilder tbSmall = new System.Text.StringBuilder();
@@ -207,10 +204,6 @@ namespace BLL
                 tbSmall.Append("\t\t{\r\n");
                 tbSmall.Append("\t\t\treturn dal.GetList(strWhere);\r\n");
                 tbSmall.Append("\t\t}\r\n");
-                tbSmall.Append("\r\n");
-                tbSmall.Append("\t\t#endregion  成员方法\r\n");
-                tbSmall.Append("\t}\r\n");
-                tbSmall.Append("}\r\n");
                 tbSmall.Append("\r\n");
 
                 return tbSmall.ToString();

@@ -35,9 +35,7 @@ namespace BLL
 			XmlNodeList nodeList = doc.SelectNodes("descendant::c:Views/o:View",nsmgr);
 			StringBuilder sb = new StringBuilder();
             
-			// The bound is Count-1, so the last view is never written; with zero views the loop
-			// does not run.
-			for(int i=0;i < nodeList.Count-1;i++)
+			for(int i=0;i < nodeList.Count;i++)
 			{
 				//初始化view节点
 				sb.Append("    <View Name='"+ nodeList.Item(i).SelectSingleNode("a:Code",nsmgr).FirstChild.Value + "'>\r\n");
@@ -45,7 +43,7 @@ namespace BLL
 				//取得第i个View的字段子节点，准备处理分析
 				XmlNodeList colList=nodeList.Item(i).SelectNodes("o:Column",nsmgr);
 				//for循环遍历节点
-				for(int j = 0; j < colList.Count - 1;j++)
+				for(int j = 0; j < colList.Count;j++)
 				{
 					//字段长度
 					string size = "";
@@ -83,7 +81,7 @@ namespace BLL
 			string xpath_CodeId="";
             
 			string pk = "0";
-			for(int i=0;i<nodeList.Count-1;i++)
+			for(int i=0;i<nodeList.Count;i++)
 			{
 				//初始化表格节点
 				sb.Append("    <Table Name='"+ nodeList.Item(i).SelectSingleNode("a:Code",nsmgr).FirstChild.Value + "'>\r\n");
@@ -99,8 +97,7 @@ namespace BLL
 				}
 					
 					
-				// Stops at Count-1, leaving out the last column of each table.
-				for(int j=0;j<itemList.Count-1;j++)
+				for(int j=0;j<itemList.Count;j++)
 				{
 					//字段长度
 					string size = "";

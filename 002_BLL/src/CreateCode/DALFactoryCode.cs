@@ -80,17 +80,16 @@ namespace BLL.CreateCode
             {
                 strCode.Append("\t\tpublic static " + NameSpaceName + ".IDAL.I" + EntityName + " Create" + EntityName + " ()\r\n");
                 strCode.Append("\t\t{\r\n");
-                // The generated cache key ends with a space after the entity name, and it also
-                // serves as the type name passed to CreateInstance.
-                strCode.Append("\t\t\tstring CacheKey = path+\"." + EntityName + " \";\r\n");
+                // The generated cache key also serves as the type name passed to CreateInstance.
+                strCode.Append("\t\t\tstring CacheKey = path+\"." + EntityName + "\";\r\n");
             }
             else
             {
                 strCode.Append("\t\tpublic static " + NameSpaceName + ".IDAL." + FolderName + ".I" + EntityName + " Create" + EntityName + " ()\r\n");
                 strCode.Append("\t\t{\r\n");
                 // With a folder, the key is path + "." + FolderName + "." + EntityName, e.g.
-                // "X.DAL" with "Sys" and "User" gives "X.DAL.Sys.User ".
-                strCode.Append("\t\t\tstring CacheKey = path+\"." + FolderName + "." + EntityName + " \";\r\n");
+                // "X.DAL" with "Sys" and "User" gives "X.DAL.Sys.User".
+                strCode.Append("\t\t\tstring CacheKey = path+\"." + FolderName + "." + EntityName + "\";\r\n");
             }
             strCode.Append("\t\t\tobject objType=CreateObject(path,CacheKey);\r\n");
             // The cast uses the short interface name, which resolves through the using directive
