@@ -113,7 +113,7 @@ class Program
                 if (type == "") type = "sql_variant";
                 string rest = declared.Substring(type.Length).TrimStart();
                 int length = FixedLengths.GetValueOrDefault(type, 0);
-                if (rest.StartsWith("(") && !rest.StartsWith("(max", StringComparison.OrdinalIgnoreCase))
+                if (rest.StartsWith("("))
                     length = int.Parse(new string(rest.Skip(1).TakeWhile(char.IsDigit).ToArray()));
                 if (type == "nchar" || type == "nvarchar") length *= 2;
                 if (!types.ContainsKey(type)) types[type] = types.Count + 1;
@@ -153,8 +153,6 @@ class Program
                         Execute(w, conn, Encoding.Unicode.GetString(body, HeadersLength(body), body.Length - HeadersLength(body)), new List<(string, object)>());
                     else if (type == 0x03)
                         ExecuteRpc(w, conn, body);
-                    else if (type == 0x06)
-                        Done(w, 0x20, 0, 0);
                     else
                         return;
                     WriteMessage(stream, reply.ToArray());
@@ -285,12 +283,6 @@ class Program
                 r.ReadBytes(5);
                 ushort length = r.ReadUInt16();
                 value = length == 0xFFFF ? DBNull.Value : Encoding.Unicode.GetString(r.ReadBytes(length));
-            }
-            else if (type == 0x26)
-            {
-                r.ReadByte();
-                byte length = r.ReadByte();
-                value = length == 0 ? DBNull.Value : length == 8 ? r.ReadInt64() : length == 4 ? r.ReadInt32() : length == 2 ? r.ReadInt16() : r.ReadByte();
             }
             else
             {
