@@ -8,7 +8,7 @@ using Xunit;
 // Every job writes DBXml.xml into the same folder, so the tests run one after another.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Needs the SQL Server stand-in (stubs/SqlServer) on 127.0.0.1:1433, as build-and-test.sh starts it.
+// Needs the SQL Server stand-in (stubs/SqlServer) on 127.0.0.1:1433, as `bash run.sh test` starts it.
 public class DatabaseEngineTests
 {
     [Fact]
