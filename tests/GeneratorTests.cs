@@ -47,6 +47,31 @@ public class GeneratorTests
     }
 
     [Fact]
+    public void DalUsesTheTableTheKeyAndTheEntityTypeAndPassesValuesAsParameters()
+    {
+        DALCode dal = new DALCode(doc);
+        string sql = dal.GetSqlDALCode("curruit", "Product", "Table", "ProductID", "Shop", "", "ProductInfo", false, false, true, true, false, true, false);
+        Assert.Contains("entity.ProductID=GetMaxId();\r\n\t\tStringBuilder strSql=new StringBuilder();\r\n\t\tstrSql.Append(\"insert into Product(\");", sql);
+        Assert.Contains("strSql.Append(\"@Name,\");", sql);
+        Assert.Contains("public void Update(Shop.Entity.ProductInfo entity)", sql);
+        Assert.Contains("strSql.Append(\"Stock=@Stock\");\r\n\t\tstrSql.Append(\" where ProductID=@ProductID\");", sql);
+        Assert.Contains("new SqlParameter(\"@Name\", entity.Name),", sql);
+        Assert.DoesNotContain("+entity.", sql);
+        Assert.Contains("select * from Product \");\r\n\t\tstrSql.Append(\" where ProductID=\"+id);", sql);
+
+        string param = dal.GetParamDALCode("curruit", "Product", "Table", "ProductID", "Shop", "Sales", "ProductInfo", false, false, true, true, false, false, false);
+        Assert.Contains("public void Update(Shop.Entity.Sales.ProductInfo entity)", param);
+        Assert.Contains("strSql.Append(\"Stock=@Stock\");\r\n\t\t\tstrSql.Append(\" where ProductID=@ProductID\");", param);
+        Assert.Contains("new SqlParameter(\"@Name\", SqlDbType.VarChar,50),", param);
+        Assert.DoesNotContain(")}\r\n", param);
+
+        string proc = dal.GetProcDALCode("curruit", "Product", "Table", "ProductID", "Shop", "Sales", "ProductInfo", false, false, true, true, false, true, false);
+        Assert.DoesNotContain("Entity.Folder", proc);
+        Assert.Contains("public int Add(Shop.Entity.Sales.ProductInfo entity)", proc);
+        Assert.DoesNotContain(")}\r\n", proc);
+    }
+
+    [Fact]
     public void DalFactoryKeyIsTheTypeName()
     {
         DALFactoryCode factory = new DALFactoryCode();
@@ -88,10 +113,18 @@ public class GeneratorTests
     public void AspxPageCodeFollowsTheOptions()
     {
         string code = new AspxCsCode(doc).GetAspxCsCode("curruit", "Product", "Table", true, true, false, true, true, "Shop", "", "ProductID", "Product");
-        Assert.Contains("int ProductID=int.Parse(this.txt_ProductID.Text);", code);
+        Assert.Contains("string ProductID=this.txt_ProductID.Text;", code);
+        Assert.Contains("entity.ProductID=int.Parse(ProductID);\r\n\tentity.Name=Name;\r\n\tentity.Stock=Stock;", code);
         Assert.Contains("Shop.BLL.Product bll=new Shop.BLL.Product();", code);
         Assert.Contains("bll.Delete(id);", code);
         Assert.Contains("this.lbl_Stock.Text=entity.Stock.ToString();", code);
         Assert.DoesNotContain("修改窗体", code);
+
+        // the update form with the key, and both forms without it, as the markup has no key box then
+        string update = new AspxCsCode(doc).GetAspxCsCode("curruit", "Product", "Table", true, false, true, false, false, "Shop", "", "ProductID", "Product");
+        Assert.Contains("entity.ProductID=int.Parse(ProductID);\r\n\tentity.Name=Name;\r\n\tentity.Stock=Stock;", update);
+        Assert.DoesNotContain("int.Parse(this.", update);
+        string noKey = new AspxCsCode(doc).GetAspxCsCode("curruit", "Product", "Table", false, true, true, false, false, "Shop", "", "ProductID", "Product");
+        Assert.DoesNotContain("ProductID", noKey);
     }
 }

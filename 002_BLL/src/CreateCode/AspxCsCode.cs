@@ -74,31 +74,28 @@ namespace BLL.CreateCode
             AddHtml.Append("\tstring strErr=\"\";\r\n");
             for (int i = 0; i < colTD.Rows.Count; i++)
             {
-				// The key column becomes an int through int.Parse, and every other column stays a
-				// string. Column names are used as variable names, so each must be a valid C#
-				// identifier.
+				// Every column is read as a string; the key becomes an int only after it has passed
+				// the IsNumber check. Without PKChecked the form has no key box, so the key is left
+				// out. Column names are used as variable names, so each must be a valid C# identifier.
 				if (PKChecked && PKName == colTD.Rows[i]["字段名"].ToString())
-				{AddHtml.Append("\tint " + colTD.Rows[i]["字段名"] + "=int.Parse(this.txt_" + colTD.Rows[i]["字段名"] + ".Text);\r\n");}
-				else
+				{AddHtml.Append("\tstring " + colTD.Rows[i]["字段名"] + "=this.txt_" + colTD.Rows[i]["字段名"] + ".Text;\r\n");}
+				else if (PKName != colTD.Rows[i]["字段名"].ToString())
 				{AddHtml.Append("\tstring  "+ colTD.Rows[i]["字段名"] + "=this.txt_" + colTD.Rows[i]["字段名"] + ".Text;\r\n");}
 				
 			}
 			
 
-            // When PKChecked is true only the key gets a numeric check and other columns are
-            // skipped. When PKChecked is false no column matches the first branch, so every column
-            // gets an empty-string check.
+            // With PKChecked the key gets a numeric check; every other column gets an empty-string
+            // check. Without PKChecked the key is skipped.
             for (int i = 0; i < colTD.Rows.Count; i++)
             {
-				// The generated int.Parse runs before this IsNumber check in the emitted code, so
-				// non-numeric input fails at the parse.
 				if (PKChecked && PKName == colTD.Rows[i]["字段名"].ToString())
 				{AddHtml.Append("\tif(!PageValidate.IsNumber(txt_" + colTD.Rows[i]["字段名"] + ".Text))\r\n");
                 AddHtml.Append("\t{\r\n");
                 AddHtml.Append("\t\tstrErr+=\"不是数字！\\n\";\t\r\n");
                 AddHtml.Append("\t}\r\n");}
 				else
-				{if (PKChecked)
+				{if (PKName == colTD.Rows[i]["字段名"].ToString())
 				{continue;}
 				AddHtml.Append("\tif(" + colTD.Rows[i]["字段名"] + "==\"\")\r\n");
                 AddHtml.Append("\t{\r\n");
@@ -124,14 +121,14 @@ namespace BLL.CreateCode
 			AddHtml.Append("\t"+NameSpaceName+".Entity."+FolderName+"."+EntityName+" entity=new "+NameSpaceName+".Entity."+FolderName+"."+EntityName+"();\r\n");	
 			}
 			
-            // Uses the same PKChecked filter as validation, so only columns that were checked are
-            // copied onto the entity.
+            // Uses the same key rule as validation, so every column on the form is copied onto the
+            // entity.
             for (int i = 0; i < colTD.Rows.Count; i++)
             {
 				if (PKChecked && PKName == colTD.Rows[i]["字段名"].ToString())
-				{AddHtml.Append("\tentity." + colTD.Rows[i]["字段名"] + "=" + colTD.Rows[i]["字段名"] + ";\r\n");}
+				{AddHtml.Append("\tentity." + colTD.Rows[i]["字段名"] + "=int.Parse(" + colTD.Rows[i]["字段名"] + ");\r\n");}
 				else
-				{if (PKChecked)
+				{if (PKName == colTD.Rows[i]["字段名"].ToString())
 				{continue;}
 				AddHtml.Append("\tentity." + colTD.Rows[i]["字段名"] + "=" + colTD.Rows[i]["字段名"] + ";\r\n");}
 			}
@@ -160,12 +157,12 @@ namespace BLL.CreateCode
             UpdateHtml.Append("  /*******修改窗体基本增加增加相同，把方法Add()换为Update()，增加主键值*******/\r\n");
             UpdateHtml.Append("\r\n");
             UpdateHtml.Append("\tstring strErr=\"\";\r\n");
-            // Every column is read into a local, including ones the later loops skip.
+            // Every column on the form is read into a string local, as in the add section.
             for (int i = 0; i < colTD.Rows.Count; i++)
             {
                 if (PKChecked && PKName == colTD.Rows[i]["字段名"].ToString())
-                { UpdateHtml.Append("\tint " + colTD.Rows[i]["字段名"] + "=int.Parse(this.txt_" + colTD.Rows[i]["字段名"] + ".Text);\r\n"); }
-                else
+                { UpdateHtml.Append("\tstring " + colTD.Rows[i]["字段名"] + "=this.txt_" + colTD.Rows[i]["字段名"] + ".Text;\r\n"); }
+                else if (PKName != colTD.Rows[i]["字段名"].ToString())
                 { UpdateHtml.Append("\tstring  " + colTD.Rows[i]["字段名"] + "=this.txt_" + colTD.Rows[i]["字段名"] + ".Text;\r\n"); }
 
             }
@@ -182,7 +179,7 @@ namespace BLL.CreateCode
                 }
                 else
                 {
-                    if (PKChecked)
+                    if (PKName == colTD.Rows[i]["字段名"].ToString())
                     { continue; }
                     UpdateHtml.Append("\tif(" + colTD.Rows[i]["字段名"] + "==\"\")\r\n");
                     UpdateHtml.Append("\t{\r\n");
@@ -213,10 +210,10 @@ namespace BLL.CreateCode
             for (int i = 0; i < colTD.Rows.Count; i++)
             {
                 if (PKChecked && PKName == colTD.Rows[i]["字段名"].ToString())
-                { UpdateHtml.Append("\tentity." + colTD.Rows[i]["字段名"] + "=" + colTD.Rows[i]["字段名"] + ";\r\n"); }
+                { UpdateHtml.Append("\tentity." + colTD.Rows[i]["字段名"] + "=int.Parse(" + colTD.Rows[i]["字段名"] + ");\r\n"); }
                 else
                 {
-                    if (PKChecked)
+                    if (PKName == colTD.Rows[i]["字段名"].ToString())
                     { continue; }
                     UpdateHtml.Append("\tentity." + colTD.Rows[i]["字段名"] + "=" + colTD.Rows[i]["字段名"] + ";\r\n");
                 }

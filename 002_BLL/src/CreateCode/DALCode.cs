@@ -21,6 +21,9 @@ namespace BLL.CreateCode
 		public string GetDBRealType(string typeStr)
 		{
 			string RealType = typeStr;
+			foreach(string name in Enum.GetNames(typeof(SqlDbType)))
+				if(string.Compare(name, typeStr, true)==0)
+					RealType = name;
 			return RealType;
 		}
 		/// <summary>
@@ -64,13 +67,13 @@ namespace BLL.CreateCode
 			if(IsHas)
                 strCode.Append(SqlDALIsHasCode(PKName, tbName));
 			if(Add)
-                strCode.Append(SqlDALAddCode(colTD, NameSpaceName, FolderName, EntityName, PKName));
+                strCode.Append(SqlDALAddCode(colTD, NameSpaceName, FolderName, EntityName, PKName, tbName));
 			if(Update)
                 strCode.Append(SqlDALUpdateCode(colTD, NameSpaceName, FolderName, EntityName, tbName, PKName));
 			if(Delete)
                 strCode.Append(SqlDALDeleteCode(tbName, PKName));
 			if(GetEntity)
-                strCode.Append(SqlDALGetEntityCode(colTD, NameSpaceName, FolderName, EntityName, PKName));
+                strCode.Append(SqlDALGetEntityCode(colTD, NameSpaceName, FolderName, EntityName, PKName, tbName));
 			if(GetList)
                 strCode.Append(SqlDALGetListCode(tbName, PKName));
 
@@ -140,7 +143,7 @@ namespace BLL.CreateCode
 		/// <summary>
 		/// 得到SQLDAL层的Add代码
 		/// </summary>
-		public string SqlDALAddCode(DataTable colTD,string NameSpaceName,string FolderName,string EntityName ,string PKName)
+		public string SqlDALAddCode(DataTable colTD,string NameSpaceName,string FolderName,string EntityName ,string PKName,string tbName)
 		{
 			StringBuilder strCode = new StringBuilder();	
 			
@@ -157,9 +160,9 @@ namespace BLL.CreateCode
 			}
 			strCode.Append("\t{\r\n");			
 			
-			strCode.Append("\t\tentity.id=GetMaxId();\r\n");			
+			strCode.Append("\t\tentity."+PKName+"=GetMaxId();\r\n");			
 			strCode.Append("\t\tStringBuilder strSql=new StringBuilder();\r\n");	
-			strCode.Append("\t\tstrSql.Append(\"insert into "+EntityName+"(\");\r\n");	
+			strCode.Append("\t\tstrSql.Append(\"insert into "+tbName+"(\");\r\n");	
 			strCode.Append("\t\tstrSql.Append(\"");
 			for(int i=0 ; i<colTD.Rows.Count ; i++)
 			{	
@@ -173,12 +176,16 @@ namespace BLL.CreateCode
 			for(int i=0 ; i<colTD.Rows.Count ; i++)
 			{
 				if(i==colTD.Rows.Count-1)
-					strCode.Append("\t\tstrSql.Append(\"\"+entity."+colTD.Rows[i]["字段名"].ToString()+"+\"\");\r\n");	
+					strCode.Append("\t\tstrSql.Append(\"@"+colTD.Rows[i]["字段名"].ToString()+"\");\r\n");	
 				else
-					strCode.Append("\t\tstrSql.Append(\"\"+entity."+colTD.Rows[i]["字段名"].ToString()+"+\",\");\r\n");	
+					strCode.Append("\t\tstrSql.Append(\"@"+colTD.Rows[i]["字段名"].ToString()+",\");\r\n");	
 			}
 			strCode.Append("\t\tstrSql.Append(\")\");\r\n");			
-			strCode.Append("\t\tDbHelperSQL.ExecuteSql(strSql.ToString());\r\n");			
+			strCode.Append("\t\tSqlParameter[] parameters = {\r\n");
+			for(int i=0 ; i<colTD.Rows.Count ; i++)
+				strCode.Append("\t\t\t\t\tnew SqlParameter(\"@"+colTD.Rows[i]["字段名"]+"\", entity."+colTD.Rows[i]["字段名"]+"),\r\n");
+			strCode.Append("\t\t\t\t};\r\n");
+			strCode.Append("\t\tDbHelperSQL.ExecuteSql(strSql.ToString(),parameters);\r\n");			
 			strCode.Append("\t\treturn entity."+PKName+";\r\n");	
 			strCode.Append("\t}\r\n");	
 			strCode.Append("\r\n");	
@@ -195,7 +202,14 @@ namespace BLL.CreateCode
 			strCode.Append("\t/// <summary>\r\n");	
 			strCode.Append("\t/// 更新一条数据\r\n");	
 			strCode.Append("\t/// </summary>\r\n");	
-			strCode.Append("\tpublic void Update("+NameSpaceName+".Entity."+FolderName+"."+EntityName+" entity)\r\n");	
+			if(FolderName=="")
+			{
+				strCode.Append("\tpublic void Update("+NameSpaceName+".Entity."+EntityName+" entity)\r\n");	
+			}
+			else
+			{
+				strCode.Append("\tpublic void Update("+NameSpaceName+".Entity."+FolderName+"."+EntityName+" entity)\r\n");	
+			}
 			strCode.Append("\t{\r\n");			
 			strCode.Append("\t\tStringBuilder strSql=new StringBuilder();\r\n");	
 			strCode.Append("\t\tstrSql.Append(\"update "+tbName+" set \");\r\n");	
@@ -205,17 +219,21 @@ namespace BLL.CreateCode
 				{
 					continue;
 				}
-				if(colTD.Rows.Count-1==i)
+				if(colTD.Rows.Count-1==i || (colTD.Rows.Count-2==i && colTD.Rows[i+1]["字段名"].ToString()==PKName))
 				{					
-                    strCode.Append("\t\tstrSql.Append(\"" + colTD.Rows[i]["字段名"] + "='\"+entity." + colTD.Rows[i]["字段名"] + "+\"'\");\r\n");	
+                    strCode.Append("\t\tstrSql.Append(\"" + colTD.Rows[i]["字段名"] + "=@" + colTD.Rows[i]["字段名"] + "\");\r\n");	
                 }
 				else
 				{
-                    strCode.Append("\t\tstrSql.Append(\"" + colTD.Rows[i]["字段名"] + "='\"+entity." + colTD.Rows[i]["字段名"] + "+\"',\");\r\n");	
+                    strCode.Append("\t\tstrSql.Append(\"" + colTD.Rows[i]["字段名"] + "=@" + colTD.Rows[i]["字段名"] + ",\");\r\n");	
 				}
 			}
-			strCode.Append("\t\tstrSql.Append(\" where "+PKName+"=\"+entity."+PKName+"+\"\");\r\n");			
-			strCode.Append("\t\tDbHelperSQL.ExecuteSql(strSql.ToString());\r\n");	
+			strCode.Append("\t\tstrSql.Append(\" where "+PKName+"=@"+PKName+"\");\r\n");			
+			strCode.Append("\t\tSqlParameter[] parameters = {\r\n");
+			for(int i=0 ; i<colTD.Rows.Count ; i++)
+				strCode.Append("\t\t\t\t\tnew SqlParameter(\"@"+colTD.Rows[i]["字段名"]+"\", entity."+colTD.Rows[i]["字段名"]+"),\r\n");
+			strCode.Append("\t\t\t\t};\r\n");
+			strCode.Append("\t\tDbHelperSQL.ExecuteSql(strSql.ToString(),parameters);\r\n");	
 			strCode.Append("\t}\r\n");	
 			strCode.Append("\r\n");	
 			
@@ -245,7 +263,7 @@ namespace BLL.CreateCode
 		/// <summary>
 		/// 得到SQLDAL层的GetEntity代码
 		/// </summary>
-		public string SqlDALGetEntityCode(DataTable colTD, string NameSpaceName, string FolderName, string EntityName, string PKName)
+		public string SqlDALGetEntityCode(DataTable colTD, string NameSpaceName, string FolderName, string EntityName, string PKName, string tbName)
 		{
 			StringBuilder strCode = new StringBuilder();	
 			
@@ -262,8 +280,8 @@ namespace BLL.CreateCode
 			}
 			strCode.Append("\t{\r\n");			
 			strCode.Append("\t\tStringBuilder strSql=new StringBuilder();\r\n");	
-			strCode.Append("\t\tstrSql.Append(\"select * from " + EntityName + " \");\r\n");	
-			strCode.Append("\t\tstrSql.Append(\" where id=\"+id);\r\n");	
+			strCode.Append("\t\tstrSql.Append(\"select * from " + tbName + " \");\r\n");	
+			strCode.Append("\t\tstrSql.Append(\" where " + PKName + "=\"+id);\r\n");	
 			if(FolderName=="")
 			{
 				strCode.Append("\t\t"+NameSpaceName+".Entity."+EntityName+" entity=new "+NameSpaceName+".Entity."+EntityName+"();\r\n");
@@ -487,7 +505,7 @@ namespace BLL.CreateCode
 					continue;
 				}
 				if(i==colTD.Rows.Count-1)
-                    strCode.Append("\t\t\t\t\tnew SqlParameter(\"@" + colTD.Rows[i]["字段名"] + "\", SqlDbType." + GetDBRealType(colTD.Rows[i]["类型"].ToString()) + "," + colTD.Rows[i]["长度"] + ")}\r\n");	
+                    strCode.Append("\t\t\t\t\tnew SqlParameter(\"@" + colTD.Rows[i]["字段名"] + "\", SqlDbType." + GetDBRealType(colTD.Rows[i]["类型"].ToString()) + "," + colTD.Rows[i]["长度"] + ")};\r\n");	
 				else
                     strCode.Append("\t\t\t\t\tnew SqlParameter(\"@" + colTD.Rows[i]["字段名"] + "\", SqlDbType." + GetDBRealType(colTD.Rows[i]["类型"].ToString()) + "," + colTD.Rows[i]["长度"] + "),\r\n");	
 			}
@@ -520,11 +538,11 @@ namespace BLL.CreateCode
 			strCode.Append("\t\t/// </summary>\r\n");	
 			if(FolderName=="")
 			{
-				strCode.Append("\t\tpublic void Update("+NameSpaceName+".Entity."+tbName+" entity)\r\n");
+				strCode.Append("\t\tpublic void Update("+NameSpaceName+".Entity."+EntityName+" entity)\r\n");
 			}
 			else
 			{
-				strCode.Append("\t\tpublic void Update("+NameSpaceName+".Entity."+FolderName+"."+tbName+" entity)\r\n");	
+				strCode.Append("\t\tpublic void Update("+NameSpaceName+".Entity."+FolderName+"."+EntityName+" entity)\r\n");	
 			}
 			strCode.Append("\t\t{\r\n");			
 			strCode.Append("\t\t\tStringBuilder strSql=new StringBuilder();\r\n");	
@@ -535,13 +553,17 @@ namespace BLL.CreateCode
 				{
 					continue;
 				}
-				strCode.Append("\t\t\tstrSql.Append(\""+colTD.Rows[i]["字段名"]+"=@"+colTD.Rows[i]["字段名"]+",\");\r\n");
+				if(colTD.Rows.Count-1==i || (colTD.Rows.Count-2==i && colTD.Rows[i+1]["字段名"].ToString()==PKName))
+					strCode.Append("\t\t\tstrSql.Append(\""+colTD.Rows[i]["字段名"]+"=@"+colTD.Rows[i]["字段名"]+"\");\r\n");
+				else
+					strCode.Append("\t\t\tstrSql.Append(\""+colTD.Rows[i]["字段名"]+"=@"+colTD.Rows[i]["字段名"]+",\");\r\n");
 			}
+			strCode.Append("\t\t\tstrSql.Append(\" where "+PKName+"=@"+PKName+"\");\r\n");
 			strCode.Append("\t\t\tSqlParameter[] parameters = {\r\n");		
 			for(int i=0 ; i<colTD.Rows.Count ; i++)
 			{
 				if(i==colTD.Rows.Count-1)
-                    strCode.Append("\t\t\t\t\tnew SqlParameter(\"@" + colTD.Rows[i]["字段名"] + "\", SqlDbType." + GetDBRealType(colTD.Rows[i]["类型"].ToString()) + "," + colTD.Rows[i]["长度"] + ")}\r\n");	
+                    strCode.Append("\t\t\t\t\tnew SqlParameter(\"@" + colTD.Rows[i]["字段名"] + "\", SqlDbType." + GetDBRealType(colTD.Rows[i]["类型"].ToString()) + "," + colTD.Rows[i]["长度"] + ")};\r\n");	
 				else
                     strCode.Append("\t\t\t\t\tnew SqlParameter(\"@" + colTD.Rows[i]["字段名"] + "\", SqlDbType." + GetDBRealType(colTD.Rows[i]["类型"].ToString()) + "," + colTD.Rows[i]["长度"] + "),\r\n");	
 			}
@@ -796,7 +818,14 @@ namespace BLL.CreateCode
 			strCode.Append("\t\t/// <summary>\r\n");	
 			strCode.Append("\t\t///  增加一条数据\r\n");	
 			strCode.Append("\t\t/// </summary>\r\n");	
-			strCode.Append("\t\tpublic int Add("+NameSpaceName+".Entity.Folder."+EntityName+" entity)\r\n");	
+			if(FolderName=="")
+			{
+				strCode.Append("\t\tpublic int Add("+NameSpaceName+".Entity."+EntityName+" entity)\r\n");	
+			}
+			else
+			{
+				strCode.Append("\t\tpublic int Add("+NameSpaceName+".Entity."+FolderName+"."+EntityName+" entity)\r\n");	
+			}
 			strCode.Append("\t\t{\r\n");	
 			strCode.Append("\t\t\tentity."+PKName+"=GetMaxId();\r\n");
 			strCode.Append("\t\t\tint rowsAffected;\r\n");
@@ -809,7 +838,7 @@ namespace BLL.CreateCode
 					continue;
 				}
 				if(i==colTD.Rows.Count-1)
-                    strCode.Append("\t\t\t\t\tnew SqlParameter(\"@" + colTD.Rows[i]["字段名"] + "\", SqlDbType." + GetDBRealType(colTD.Rows[i]["类型"].ToString()) + "," + colTD.Rows[i]["长度"] + ")}\r\n");	
+                    strCode.Append("\t\t\t\t\tnew SqlParameter(\"@" + colTD.Rows[i]["字段名"] + "\", SqlDbType." + GetDBRealType(colTD.Rows[i]["类型"].ToString()) + "," + colTD.Rows[i]["长度"] + ")};\r\n");	
 				else
                     strCode.Append("\t\t\t\t\tnew SqlParameter(\"@" + colTD.Rows[i]["字段名"] + "\", SqlDbType." + GetDBRealType(colTD.Rows[i]["类型"].ToString()) + "," + colTD.Rows[i]["长度"] + "),\r\n");	
 			}
@@ -841,7 +870,14 @@ namespace BLL.CreateCode
 			strCode.Append("\t\t/// <summary>\r\n");	
 			strCode.Append("\t\t///  更新一条数据\r\n");	
 			strCode.Append("\t\t/// </summary>\r\n");	
-			strCode.Append("\t\tpublic void Update("+NameSpaceName+".Entity.Folder."+EntityName+" entity)\r\n");
+			if(FolderName=="")
+			{
+				strCode.Append("\t\tpublic void Update("+NameSpaceName+".Entity."+EntityName+" entity)\r\n");
+			}
+			else
+			{
+				strCode.Append("\t\tpublic void Update("+NameSpaceName+".Entity."+FolderName+"."+EntityName+" entity)\r\n");
+			}
 			strCode.Append("\t\t{\r\n");
 			strCode.Append("\t\t\tint rowsAffected;\r\n");
 			strCode.Append("\t\t\tSqlParameter[] parameters = {\r\n");			
@@ -852,7 +888,7 @@ namespace BLL.CreateCode
 					continue;
 				}
 				if(i==colTD.Rows.Count-1)
-                    strCode.Append("\t\t\t\t\tnew SqlParameter(\"@" + colTD.Rows[i]["字段名"] + "\", SqlDbType." + GetDBRealType(colTD.Rows[i]["类型"].ToString()) + "," + colTD.Rows[i]["长度"] + ")}\r\n");	
+                    strCode.Append("\t\t\t\t\tnew SqlParameter(\"@" + colTD.Rows[i]["字段名"] + "\", SqlDbType." + GetDBRealType(colTD.Rows[i]["类型"].ToString()) + "," + colTD.Rows[i]["长度"] + ")};\r\n");	
 				else
                     strCode.Append("\t\t\t\t\tnew SqlParameter(\"@" + colTD.Rows[i]["字段名"] + "\", SqlDbType." + GetDBRealType(colTD.Rows[i]["类型"].ToString()) + "," + colTD.Rows[i]["长度"] + "),\r\n");	
 			}
@@ -926,7 +962,7 @@ namespace BLL.CreateCode
 			}
 			else
 			{
-				strCode.Append("\t\t\t"+NameSpaceName+".Entity.Folder."+EntityName+" entity=new "+NameSpaceName+".Entity.Folder."+EntityName+"();\r\n");
+				strCode.Append("\t\t\t"+NameSpaceName+".Entity."+FolderName+"."+EntityName+" entity=new "+NameSpaceName+".Entity."+FolderName+"."+EntityName+"();\r\n");
 			}
 			strCode.Append("\r\n");
 			strCode.Append("\t\t\tDataSet ds= DbHelperSQL.RunProcedure(\"UP_"+tbName+"_GetEntity\",parameters,\"ds\");\r\n");

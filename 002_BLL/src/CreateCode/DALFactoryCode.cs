@@ -62,13 +62,13 @@ namespace BLL.CreateCode
             strCode.Append("\t\t\t{\r\n");
             strCode.Append("\t\t\t\ttry\r\n");
             strCode.Append("\t\t\t\t{\r\n");
-            // The emitted method swallows any load or creation failure and returns null; a null
-            // result is never cached, so a later call retries the reflection.
+            // The emitted method throws any load or creation failure on to its caller, so the
+            // cause is not lost.
             strCode.Append("\t\t\t\t\tobjType = Assembly.Load(path).CreateInstance(CacheKey);//反射创建\r\n");
             strCode.Append("\t\t\t\t\tDataCache.SetCache(CacheKey, objType);// 写入缓存\r\n");
             strCode.Append("\t\t\t\t}\r\n");
             strCode.Append("\t\t\t\tcatch\r\n");
-            strCode.Append("\t\t\t\t{}\r\n");
+            strCode.Append("\t\t\t\t{ throw; }\r\n");
             strCode.Append("\t\t\t}\r\n");
             strCode.Append("\t\t\treturn objType;\r\n");
             strCode.Append("\t\t}\r\n");
