@@ -484,12 +484,13 @@ namespace WindowsApplication1
         }
 
         /// <summary>
-        /// Runs the whole sequence inside one catch-all, so a failure at any step shows the same
-        /// bad-credentials message: the test connection, writing the config, WriteXml or opening
-        /// Form1. The main window opens only after every step succeeds.
+        /// A failure of the test connection shows the bad-credentials message; a failure after it
+        /// (writing the config, WriteXml or opening Form1) shows its own message. The main window
+        /// opens only after every step succeeds.
         /// </summary>
         private void button1_Click(object sender, System.EventArgs e)
         {
+            bool connected=false;
             try
             {
                 // The builder sets only the server, user ID and password, so the connection uses
@@ -504,6 +505,7 @@ namespace WindowsApplication1
                 // and password. The settings below are saved only if this open succeeds.
                 conn.Open();
                 conn.Close();
+                connected=true;
                
                 DBConfig dbconfig=new DBConfig();
                 // Saves the settings from the raw text box values, not from the builder's
@@ -516,9 +518,9 @@ namespace WindowsApplication1
                 form1.Show();
 
             }
-            catch 
+            catch (Exception ex)
             {     
-                MessageBox.Show("你输入的验证信息有误，请重新准确输入~！");
+                MessageBox.Show(connected ? ex.Message : "你输入的验证信息有误，请重新准确输入~！");
             }
             }
 
