@@ -13,6 +13,6 @@ if [ "$1" = test ]; then
   mono "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" tests/bin/Debug/net48/Tests.dll
 else
   export MONO_IOMAP=all
-  app="mono 003_WindowsApplication1/bin/Debug/net48/WindowsApplication1.exe"
+  app="mono WindowsApplication1/bin/Debug/net48/WindowsApplication1.exe"
   if [ -n "$DISPLAY" ]; then $app; else xvfb-run -a -s "-screen 0 1024x768x24" $app; fi
 fi
