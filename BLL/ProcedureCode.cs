@@ -57,14 +57,14 @@ namespace BLL
             strXML.Append("******************************************************************/\r\n");
             System.Data.DataTable dtbl = new System.Data.DataTable();
             dtbl = dbInfo.GetColumns(dbName, tbName, type, xmlDoc);
-            if (GetMaxID == true) strXML.Append(PorcGetMaxIDCode(dtbl, tbName, PKName));
-            if (IsHas == true) strXML.Append(PorcIsHasCode(dtbl, tbName, PKName));
-            if (Add == true) strXML.Append(PorcAddCode(dtbl, tbName));
-            if (Update == true) strXML.Append(PorcUpdateCode(dtbl, tbName, PKName));
-            if (Delete == true) strXML.Append(PorcDeleteCode(dtbl, tbName, PKName));
-            if (GetEntity == true) strXML.Append(PorcGetEntityCode(dtbl, tbName, PKName));
-            if (GetList == true) strXML.Append(PorcGetListCode(dtbl, tbName));
-            if (GetSplitPage == true) strXML.Append(PorcSplitPageCode());
+            if (GetMaxID == true) strXML.Append(ProcGetMaxIDCode(dtbl, tbName, PKName));
+            if (IsHas == true) strXML.Append(ProcIsHasCode(dtbl, tbName, PKName));
+            if (Add == true) strXML.Append(ProcAddCode(dtbl, tbName));
+            if (Update == true) strXML.Append(ProcUpdateCode(dtbl, tbName, PKName));
+            if (Delete == true) strXML.Append(ProcDeleteCode(dtbl, tbName, PKName));
+            if (GetEntity == true) strXML.Append(ProcGetEntityCode(dtbl, tbName, PKName));
+            if (GetList == true) strXML.Append(ProcGetListCode(dtbl, tbName));
+            if (GetSplitPage == true) strXML.Append(ProcSplitPageCode());
 
             return strXML.ToString();
         }
@@ -77,7 +77,7 @@ namespace BLL
         /// <param name="tbName"></param>
         /// <param name="PKName"></param>
         /// <returns></returns>
-        public string PorcGetMaxIDCode(DataTable colTD, string tbName, string PKName)
+        public string ProcGetMaxIDCode(DataTable colTD, string tbName, string PKName)
         {
             System.Text.StringBuilder strXML = new System.Text.StringBuilder();
 
@@ -114,7 +114,7 @@ namespace BLL
         /// <param name="tbName"></param>
         /// <param name="PKName"></param>
         /// <returns></returns>
-        public string PorcIsHasCode(DataTable colTD, string tbName, string PKName)
+        public string ProcIsHasCode(DataTable colTD, string tbName, string PKName)
         {
             System.Text.StringBuilder strXML = new System.Text.StringBuilder();
 
@@ -151,7 +151,7 @@ namespace BLL
         /// <param name="colTD"></param>
         /// <param name="tbName"></param>
         /// <returns></returns>
-        public string PorcAddCode(DataTable colTD, string tbName)
+        public string ProcAddCode(DataTable colTD, string tbName)
         {
             System.Text.StringBuilder strXML = new System.Text.StringBuilder();
             strXML.Append("------------------------------------\r\n");
@@ -223,7 +223,7 @@ namespace BLL
         /// <param name="tbName"></param>
         /// <param name="PKName"></param>
         /// <returns></returns>
-        public string PorcUpdateCode(DataTable colTD, string tbName, string PKName)
+        public string ProcUpdateCode(DataTable colTD, string tbName, string PKName)
         {
             System.Text.StringBuilder strXML = new System.Text.StringBuilder();
             strXML.Append("------------------------------------\r\n");
@@ -280,7 +280,7 @@ namespace BLL
         /// <param name="tbName"></param>
         /// <param name="PKName"></param>
         /// <returns></returns>
-        public string PorcDeleteCode(DataTable colTD, string tbName, string PKName)
+        public string ProcDeleteCode(DataTable colTD, string tbName, string PKName)
         {
             System.Text.StringBuilder strXML = new System.Text.StringBuilder();
             strXML.Append("------------------------------------\r\n");
@@ -312,7 +312,7 @@ namespace BLL
         /// <param name="tbName"></param>
         /// <param name="PKName"></param>
         /// <returns></returns>
-        public string PorcGetEntityCode(DataTable colTD, string tbName, string PKName)
+        public string ProcGetEntityCode(DataTable colTD, string tbName, string PKName)
         {
             System.Text.StringBuilder strXML = new System.Text.StringBuilder();
             strXML.Append("------------------------------------\r\n");
@@ -343,7 +343,7 @@ namespace BLL
         /// <param name="colTD"></param>
         /// <param name="tbName"></param>
         /// <returns></returns>
-        public string PorcGetListCode(DataTable colTD, string tbName)
+        public string ProcGetListCode(DataTable colTD, string tbName)
         {
             System.Text.StringBuilder strXML = new System.Text.StringBuilder();
             strXML.Append("------------------------------------\r\n");
@@ -380,7 +380,7 @@ namespace BLL
         /// 时间：2005/07/27
         /// </summary>
         /// <returns></returns>
-        public string PorcSplitPageCode()
+        public string ProcSplitPageCode()
         {
             System.Text.StringBuilder strXML = new System.Text.StringBuilder();
             strXML.Append("------------------------------------\r\n");
