@@ -383,19 +383,19 @@ namespace BLL.CreateCode
 			strCode.Append("\t\t#region  成员方法\r\n");
 			strCode.Append("\r\n");
 			if(GetMaxID)
-                strCode.Append(ParamIDALGetMaxIDCode(tbName, PKName));
+                strCode.Append(ParamDALGetMaxIDCode(tbName, PKName));
 			if(IsHas)
-                strCode.Append(ParamIDALIsHasCode(colTD, tbName, PKName, PKType, PKSize));
+                strCode.Append(ParamDALIsHasCode(colTD, tbName, PKName, PKType, PKSize));
 			if(Add)
-                strCode.Append(ParamIDALAddCode(colTD, NameSpaceName, FolderName, EntityName, PKName, tbName, PKIdentity));
+                strCode.Append(ParamDALAddCode(colTD, NameSpaceName, FolderName, EntityName, PKName, tbName, PKIdentity));
 			if(Update)
-                strCode.Append(ParamIDALUpdateCode(colTD, NameSpaceName, FolderName, EntityName, tbName, PKName));
+                strCode.Append(ParamDALUpdateCode(colTD, NameSpaceName, FolderName, EntityName, tbName, PKName));
 			if(Delete)
-                strCode.Append(ParamIDALDeleteCode(tbName, PKName, PKType, PKSize));
+                strCode.Append(ParamDALDeleteCode(tbName, PKName, PKType, PKSize));
 			if(GetEntity)
-                strCode.Append(ParamIDALGetEntityCode(colTD, NameSpaceName, FolderName, EntityName, tbName, PKName, PKType, PKSize));
+                strCode.Append(ParamDALGetEntityCode(colTD, NameSpaceName, FolderName, EntityName, tbName, PKName, PKType, PKSize));
 			if(GetList)
-                strCode.Append(ParamIDALGetListCode(tbName, PKName));
+                strCode.Append(ParamDALGetListCode(tbName, PKName));
 			strCode.Append("\t\t#endregion  成员方法\r\n");
 			strCode.Append("\t}\r\n");
 			strCode.Append("}\r\n");
@@ -406,7 +406,7 @@ namespace BLL.CreateCode
 		/// <summary>
 		/// 得到Param层的得到最大ID代码
 		/// </summary>
-		public string ParamIDALGetMaxIDCode(string tbName , string PKName)
+		public string ParamDALGetMaxIDCode(string tbName , string PKName)
 		{
 			StringBuilder strCode = new StringBuilder();
 			
@@ -424,7 +424,7 @@ namespace BLL.CreateCode
 		/// <summary>
 		/// 得到Param层的是否存在判断代码
 		/// </summary>
-		public string ParamIDALIsHasCode(DataTable colTD , string tbName , string PKName , string PKType , string PKSize)
+		public string ParamDALIsHasCode(DataTable colTD , string tbName , string PKName , string PKType , string PKSize)
 		{
 			StringBuilder strCode = new StringBuilder();	
 			
@@ -449,7 +449,7 @@ namespace BLL.CreateCode
 		/// <summary>
 		/// 得到Param层的Add代码
 		/// </summary>
-		public string ParamIDALAddCode(DataTable colTD, string NameSpaceName, string FolderName, string EntityName, string PKName,string tbName,string PKFlag)
+		public string ParamDALAddCode(DataTable colTD, string NameSpaceName, string FolderName, string EntityName, string PKName,string tbName,string PKFlag)
 		{
 			StringBuilder strCode = new StringBuilder();	
 			
@@ -529,7 +529,7 @@ namespace BLL.CreateCode
 		/// <summary>
 		/// 得到Param层的Update代码
 		/// </summary>
-		public string ParamIDALUpdateCode(DataTable colTD, string NameSpaceName, string FolderName, string EntityName, string tbName, string PKName)
+		public string ParamDALUpdateCode(DataTable colTD, string NameSpaceName, string FolderName, string EntityName, string tbName, string PKName)
 		{
 			StringBuilder strCode = new StringBuilder();	
 			
@@ -583,7 +583,7 @@ namespace BLL.CreateCode
 		/// <summary>
 		/// 得到Param层的Delete代码
 		/// </summary>
-		public string ParamIDALDeleteCode(string tbName, string PKName , string PKType , string PKSize)
+		public string ParamDALDeleteCode(string tbName, string PKName , string PKType , string PKSize)
 		{
 			StringBuilder strCode = new StringBuilder();	
 			
@@ -612,7 +612,7 @@ namespace BLL.CreateCode
 		/// <summary>
 		/// 得到Param层的GetEntity代码
 		/// </summary>
-		public string ParamIDALGetEntityCode(DataTable colTD, string NameSpaceName, string FolderName, string EntityName , string tbName , string PKName , string PKType , string PKSize)
+		public string ParamDALGetEntityCode(DataTable colTD, string NameSpaceName, string FolderName, string EntityName , string tbName , string PKName , string PKType , string PKSize)
 		{
 			StringBuilder strCode = new StringBuilder();	
 			
@@ -668,7 +668,7 @@ namespace BLL.CreateCode
 		/// <summary>
 		/// 得到Param层的GetList代码
 		/// </summary>
-		public string ParamIDALGetListCode(string tbName , string PKName)
+		public string ParamDALGetListCode(string tbName , string PKName)
 		{
 			StringBuilder strCode = new StringBuilder();	
 			
