@@ -155,7 +155,7 @@ namespace WindowsApplication1
             this.btnDataBaseLogin.Name = "btnDataBaseLogin";
             this.btnDataBaseLogin.TabIndex = 7;
             this.btnDataBaseLogin.Text = "登 录";
-            this.btnDataBaseLogin.Click += new System.EventHandler(this.button1_Click);
+            this.btnDataBaseLogin.Click += new System.EventHandler(this.btnDataBaseLogin_Click);
             // 
             // groupBox2
             // 
@@ -180,7 +180,7 @@ namespace WindowsApplication1
             this.rbAccess.Name = "rbAccess";
             this.rbAccess.TabIndex = 6;
             this.rbAccess.Text = "access";
-            this.rbAccess.CheckedChanged += new System.EventHandler(this.radioButton3_CheckedChanged);
+            this.rbAccess.CheckedChanged += new System.EventHandler(this.rbAccess_CheckedChanged);
             // 
             // rboracle9i
             // 
@@ -294,7 +294,7 @@ namespace WindowsApplication1
             this.pUML.Size = new System.Drawing.Size(376, 168);
             this.pUML.TabIndex = 8;
             this.pUML.Visible = false;
-            this.pUML.Paint += new System.Windows.Forms.PaintEventHandler(this.pUIL_Paint);
+            this.pUML.Paint += new System.Windows.Forms.PaintEventHandler(this.pUML_Paint);
             // 
             // btnUMLLogin
             // 
@@ -311,7 +311,7 @@ namespace WindowsApplication1
             this.btnLoadFile.Size = new System.Drawing.Size(80, 23);
             this.btnLoadFile.TabIndex = 2;
             this.btnLoadFile.Text = "选择xml文件";
-            this.btnLoadFile.Click += new System.EventHandler(this.btnLoalFile_Click);
+            this.btnLoadFile.Click += new System.EventHandler(this.btnLoadFile_Click);
             // 
             // tbLoadFile
             // 
@@ -388,7 +388,7 @@ namespace WindowsApplication1
             this.rbUML.Name = "rbUML";
             this.rbUML.TabIndex = 0;
             this.rbUML.Text = "建模工具引擎";
-            this.rbUML.CheckedChanged += new System.EventHandler(this.radioButton1_CheckedChanged);
+            this.rbUML.CheckedChanged += new System.EventHandler(this.rbUML_CheckedChanged);
             // 
             // label5
             // 
@@ -440,17 +440,17 @@ namespace WindowsApplication1
         }
         #endregion
 
-        private void radioButton3_CheckedChanged(object sender, System.EventArgs e)
+        private void rbAccess_CheckedChanged(object sender, System.EventArgs e)
         {
         
         }
 
-        private void pUIL_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
+        private void pUML_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
         {
         
         }
 
-        private void btnLoalFile_Click(object sender, System.EventArgs e)
+        private void btnLoadFile_Click(object sender, System.EventArgs e)
         {
             // The dialog's result is not checked, so after a cancel the box gets FileName, which
             // still holds the previous choice or its initial value.
@@ -458,7 +458,7 @@ namespace WindowsApplication1
             tbLoadFile.Text=ofdLoadFile.FileName;
         }
 
-        private void radioButton1_CheckedChanged(object sender, System.EventArgs e)
+        private void rbUML_CheckedChanged(object sender, System.EventArgs e)
         {
             // These two handlers switch between the database panel and the modelling tool panel.
             // The panels overlap, so only one may be visible at a time.
@@ -488,7 +488,7 @@ namespace WindowsApplication1
         /// (writing the config, WriteXml or opening Form1) shows its own message. The main window
         /// opens only after every step succeeds.
         /// </summary>
-        private void button1_Click(object sender, System.EventArgs e)
+        private void btnDataBaseLogin_Click(object sender, System.EventArgs e)
         {
             bool connected=false;
             try

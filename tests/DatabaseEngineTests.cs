@@ -48,7 +48,7 @@ public class DatabaseEngineTests
     [Fact]
     public void WrongPasswordIsRefusedByTheConnectionCheck()
     {
-        // The check Login.button1_Click makes before anything is saved.
+        // The check Login.btnDataBaseLogin_Click makes before anything is saved.
         SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder();
         builder.DataSource = "127.0.0.1";
         builder.UserID = "sa";
