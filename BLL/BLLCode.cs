@@ -38,8 +38,7 @@ namespace BLL
         {
             System.Text.StringBuilder dbTableBLLCode = new System.Text.StringBuilder();
             DBXmlInfo dbXmlInfo = new DBXmlInfo();
-            DataTable colTD = new DataTable();
-            colTD = dbXmlInfo.GetColumns(dbName, tbName, type, xmlDoc);
+            DataTable colTD = dbXmlInfo.GetColumns(dbName, tbName, type, xmlDoc);
 
 
             dbTableBLLCode.Append(" using System;\r\n");

@@ -31,13 +31,11 @@ namespace BLL
         /// <returns></returns>
         public string WriteView(string dataBaseName)
         {
-            DataSet ds = new DataSet();
-            ds = dbInfo.GetViews(dataBaseName);
+            DataSet ds = dbInfo.GetViews(dataBaseName);
             string strXML = "";
             for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
             {
-                DataSet dtbl = new DataSet();
-                dtbl = dbInfo.GetColumns(dataBaseName, ds.Tables[0].Rows[i]["name"].ToString(), "V");
+                DataSet dtbl = dbInfo.GetColumns(dataBaseName, ds.Tables[0].Rows[i]["name"].ToString(), "V");
                 strXML += "    <View Name='" + ds.Tables[0].Rows[i]["name"] + "'>\r\n";
                 for (int j = 0; j < dtbl.Tables[0].Rows.Count; j++)
                 {
@@ -56,13 +54,11 @@ namespace BLL
         /// <returns></returns>
         public string WriteTable(string dataBaseName)
         {
-            DataSet ds = new DataSet();
-            ds = dbInfo.GetTables(dataBaseName);
+            DataSet ds = dbInfo.GetTables(dataBaseName);
             string strXML = "";
             for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
             {
-                DataSet dtbl = new DataSet();
-                dtbl = dbInfo.GetColumns(dataBaseName, ds.Tables[0].Rows[i]["name"].ToString(), "U");
+                DataSet dtbl = dbInfo.GetColumns(dataBaseName, ds.Tables[0].Rows[i]["name"].ToString(), "U");
                 strXML += "    <Table Name='" + ds.Tables[0].Rows[i]["name"] + "'>\r\n";
                 for (int j = 0; j < dtbl.Tables[0].Rows.Count; j++)
                 {
@@ -83,8 +79,7 @@ namespace BLL
             strXML.Append("<?xml version='1.0' encoding='utf-8'?>\r\n\r\n ");
             strXML.Append("<Root>\r\n  <DataBases>\r\n ");
 
-            DataSet ds = new DataSet();
-            ds = dbInfo.GetDataBases();
+            DataSet ds = dbInfo.GetDataBases();
             for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
             {
                 strXML.Append("<DataBase Name='" + ds.Tables[0].Rows[i]["name"] + "'>");

@@ -55,8 +55,7 @@ namespace BLL
             strXML.Append("* 表名：" + tbName + "\r\n");
             strXML.Append("* 时间：" + System.DateTime.Now + "\r\n");
             strXML.Append("******************************************************************/\r\n");
-            System.Data.DataTable dtbl = new System.Data.DataTable();
-            dtbl = dbInfo.GetColumns(dbName, tbName, type, xmlDoc);
+            System.Data.DataTable dtbl = dbInfo.GetColumns(dbName, tbName, type, xmlDoc);
             if (GetMaxID == true) strXML.Append(ProcGetMaxIDCode(dtbl, tbName, PKName));
             if (IsHas == true) strXML.Append(ProcIsHasCode(dtbl, tbName, PKName));
             if (Add == true) strXML.Append(ProcAddCode(dtbl, tbName));

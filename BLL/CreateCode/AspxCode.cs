@@ -39,8 +39,7 @@ namespace BLL.CreateCode
         {
             System.Text.StringBuilder dbTableAspxHtmlCode = new System.Text.StringBuilder();
             DBXmlInfo dbXmlInfo = new DBXmlInfo();
-            DataTable colTD = new DataTable();
-            colTD = dbXmlInfo.GetColumns(dbName, tbName, type, xmlDoc);
+            DataTable colTD = dbXmlInfo.GetColumns(dbName, tbName, type, xmlDoc);
 
             DataRow[] rows;
             string PKName="";

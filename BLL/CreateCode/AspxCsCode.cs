@@ -37,8 +37,7 @@ namespace BLL.CreateCode
         {
             System.Text.StringBuilder dbTableAspxCsCode = new System.Text.StringBuilder();
             DBXmlInfo dbXmlInfo = new DBXmlInfo();
-            DataTable colTD = new DataTable();
-            colTD = dbXmlInfo.GetColumns(dbName, tbName, type, xmlDoc);
+            DataTable colTD = dbXmlInfo.GetColumns(dbName, tbName, type, xmlDoc);
           
               
 

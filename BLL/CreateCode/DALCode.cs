@@ -34,8 +34,7 @@ namespace BLL.CreateCode
 			StringBuilder strCode = new StringBuilder();
 
             DBXmlInfo xmlInfo = new DBXmlInfo();
-            DataTable colTD = new DataTable();
-            colTD = xmlInfo.GetColumns(dbName, tbName, type, xmlDoc);
+            DataTable colTD = xmlInfo.GetColumns(dbName, tbName, type, xmlDoc);
 
 			strCode.Append("using System;\r\n");
 			strCode.Append("using System.Data;\r\n");
@@ -345,8 +344,7 @@ namespace BLL.CreateCode
 		{
 			StringBuilder strCode = new StringBuilder();			
             DBXmlInfo xmlInfo = new DBXmlInfo();
-            DataTable colTD = new DataTable();
-            colTD = xmlInfo.GetColumns(dbName, tbName, type, xmlDoc);
+            DataTable colTD = xmlInfo.GetColumns(dbName, tbName, type, xmlDoc);
 			string PKType="";//主键类型
 			string PKSize="";//主键长度
 			string PKIdentity="";//主键标识
@@ -698,8 +696,7 @@ namespace BLL.CreateCode
 			StringBuilder strCode = new StringBuilder();
 			
 			DBXmlInfo xmlInfo = new DBXmlInfo();
-            DataTable colTD = new DataTable();
-            colTD = xmlInfo.GetColumns(dbName, tbName, type, xmlDoc);			
+            DataTable colTD = xmlInfo.GetColumns(dbName, tbName, type, xmlDoc);			
 			string PKType="";//主键类型
 			string PKSize="";//主键长度
 			string PKIdentity="";//主键标识
