@@ -194,18 +194,18 @@ namespace BLL
     
         public string BLLGetListCode()
         {
-                System.Text.StringBuilder tbSmall = new System.Text.StringBuilder();
-                tbSmall.Append("\t\t/// <summary>\r\n");
-                tbSmall.Append("\t\t/// 获得数据列表\r\n");
-                tbSmall.Append("\t\t/// </summary>\r\n");
+                System.Text.StringBuilder GetListHtml = new System.Text.StringBuilder();
+                GetListHtml.Append("\t\t/// <summary>\r\n");
+                GetListHtml.Append("\t\t/// 获得数据列表\r\n");
+                GetListHtml.Append("\t\t/// </summary>\r\n");
                 // strWhere is passed through unchanged to dal.GetList.
-                tbSmall.Append("\t\tpublic DataSet GetList(string strWhere)\r\n");
-                tbSmall.Append("\t\t{\r\n");
-                tbSmall.Append("\t\t\treturn dal.GetList(strWhere);\r\n");
-                tbSmall.Append("\t\t}\r\n");
-                tbSmall.Append("\r\n");
+                GetListHtml.Append("\t\tpublic DataSet GetList(string strWhere)\r\n");
+                GetListHtml.Append("\t\t{\r\n");
+                GetListHtml.Append("\t\t\treturn dal.GetList(strWhere);\r\n");
+                GetListHtml.Append("\t\t}\r\n");
+                GetListHtml.Append("\r\n");
 
-                return tbSmall.ToString();
+                return GetListHtml.ToString();
         }
 
 

@@ -14,12 +14,12 @@ namespace DBUtility
         // 参数2:connStr,为连接数据库的字符串。如: string Conn="server=127.0.0.1;database=库名;uid=登录用户名;pwd=密码"
         public System.Data.DataSet GetDataSet(string sqlStr, string connStr)
         {
-            System.Data.SqlClient.SqlDataAdapter MyDapter = new System.Data.SqlClient.SqlDataAdapter(sqlStr, connStr);
+            System.Data.SqlClient.SqlDataAdapter MyAdapter = new System.Data.SqlClient.SqlDataAdapter(sqlStr, connStr);
 
             System.Data.DataSet MyDataSet = new System.Data.DataSet();
             // Fill opens the connection itself and closes it afterwards. Each result set the query
             // returns becomes its own table, named Table, Table1, and so on.
-            MyDapter.Fill(MyDataSet);
+            MyAdapter.Fill(MyDataSet);
 
             return MyDataSet;
         }
